@@ -1,0 +1,13 @@
+/*
+ * The in-game HUD.
+ */
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Briteto
+{
+    public class ScreenHUD : MonoBehaviour
+    {
+        public Button BtnZoom;
+    }
+}
