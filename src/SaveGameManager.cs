@@ -569,9 +569,9 @@ namespace Briteto
 
         #region Methods
         [JsonConstructor]
-        public WorldSaveData(int themeIndex, List<LevelSaveData> levelSaveData = null)
+        public WorldSaveData(int worldTheme, List<LevelSaveData> levelSaveData = null)
         {
-            WorldTheme = (FlipperLevelManager.LevelTheme)themeIndex;
+            WorldTheme = (FlipperLevelManager.LevelTheme)worldTheme;
             LevelSaveData = levelSaveData;
         }
 

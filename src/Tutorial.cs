@@ -7,6 +7,9 @@ namespace Briteto
     {
         public enum eTutorial
         {
+            FlipTile,
+            MoveTile,
+            HoldTile
         }
     }
 }
