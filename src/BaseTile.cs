@@ -1,5 +1,6 @@
 /*
- * A tile of the level grid.
+ * A tile of the level grid. TilePosition is its cell, which the level sets when it builds its grid.
+ * A plain tile refuses interactions.
  */
 using UnityEngine;
 
@@ -34,13 +35,23 @@ namespace Briteto
         public Vector2 TilePosition;
         public TileType Type;
 
+        /// <summary>
+        /// Returns whether the tile takes the interaction.
+        /// </summary>
         public virtual bool StartInteraction(Vector3 position)
         {
             return false;
         }
 
+        /// <summary>
+        /// Calls onEnded, when given, once the interaction has ended.
+        /// </summary>
         public virtual void EndInteraction(System.Action onEnded)
         {
+            if (onEnded != null)
+            {
+                onEnded();
+            }
         }
     }
 }
