@@ -1,5 +1,7 @@
 /*
- * Runs the game.
+ * Runs the game. Awake loads the save profiles and makes the first one active, before any Start
+ * reads it; once every Start of the first frame has run, the controller cursor is switched on.
+ * CalculateGridDirection snaps a stick push to one grid step along its dominant axis.
  */
 using UnityEngine;
 
@@ -18,13 +20,38 @@ namespace Briteto
 
         public Character PlayerCharacter;
         public FlipperLevelManager CurrentLevel;
+        public ControllerInputCursor ControllerCursor;
         public GameState State;
 
+        /// <summary>
+        /// While a level's intro plays, the player cannot be sent anywhere.
+        /// </summary>
         public bool LevelIntroPlaying { get; set; }
 
+        void Awake()
+        {
+            Instance = this;
+
+            SaveGameManager.Initialise();
+            SaveGameManager.SetActiveProfile(0);
+        }
+
+        void Start()
+        {
+            HelperFunctions.DoActionAtEndOfFrame(this, () => ControllerCursor.SetControllerCursorActive(true));
+        }
+
+        /// <summary>
+        /// A push mostly along x gives (±1, 0, 0), otherwise (0, ±1, 0); a tie goes to x.
+        /// </summary>
         public static Vector3 CalculateGridDirection(Vector3 direction)
         {
-            return direction;
+            if (Mathf.Abs(direction.x) >= Mathf.Abs(direction.y))
+            {
+                return new Vector3(Mathf.Sign(direction.x), 0f, 0f);
+            }
+
+            return new Vector3(0f, Mathf.Sign(direction.y), 0f);
         }
     }
 }

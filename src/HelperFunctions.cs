@@ -68,9 +68,15 @@ namespace Briteto
             return meshObject;
         }
 
+        /// <summary>
+        /// The object whose collider is nearest under the screen point, seen from the main camera,
+        /// or null.
+        /// </summary>
         public static GameObject ObjectUnderClick(Vector3 screenPoint)
         {
-            return null;
+            RaycastHit hit;
+
+            return Physics.Raycast(Camera.main.ScreenPointToRay(screenPoint), out hit) ? hit.collider.gameObject : null;
         }
     }
 }

@@ -1,5 +1,5 @@
 /*
- * The in-game HUD.
+ * The in-game HUD. Its zoom button centres the camera on the middle of the current level.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -9,5 +9,18 @@ namespace Briteto
     public class ScreenHUD : MonoBehaviour
     {
         public Button BtnZoom;
+
+        void Start()
+        {
+            BtnZoom.onClick.AddListener(CenterCamera);
+        }
+
+        private void CenterCamera()
+        {
+            Transform cameraTransform = Camera.main.transform;
+            Vector3 middle = FlipperManager.Instance.CurrentLevel.midPosition.transform.position;
+
+            cameraTransform.position = new Vector3(middle.x, middle.y, cameraTransform.position.z);
+        }
     }
 }

@@ -1,7 +1,9 @@
 /*
- * The game's UI root.
+ * The game's UI root: the overlay canvas and the screens. SelectedObject is the UI focus, the
+ * event system's selected object.
  */
 using UnityEngine;
+using UnityEngine.EventSystems;
 
 namespace Briteto
 {
@@ -9,10 +11,19 @@ namespace Briteto
     {
         public static UI Instance { get; private set; }
 
-        public static GameObject SelectedObject { get; set; }
+        public static GameObject SelectedObject
+        {
+            get { return EventSystem.current.currentSelectedGameObject; }
+            set { EventSystem.current.SetSelectedGameObject(value); }
+        }
 
         public Transform canvasOverlay;
         public ScreenMenu ScreenMenu;
         public ScreenHUD ScreenHUD;
+
+        void Awake()
+        {
+            Instance = this;
+        }
     }
 }
