@@ -1,7 +1,10 @@
 /*
  * Runs the game. Awake loads the save profiles and makes the first one active, before any Start
- * reads it; once every Start of the first frame has run, the controller cursor is switched on.
- * CalculateGridDirection snaps a stick push to one grid step along its dominant axis.
+ * reads it. Start plays the intro cutscene if the profile has not seen it; when the cutscene ends,
+ * or at once without it, the controller cursor is switched on after every Start of that frame has
+ * run. The end of the intro marks it played in the profile, which saves it, so the next start goes
+ * straight to the game. CalculateGridDirection snaps a stick push to one grid step along its
+ * dominant axis.
  */
 using UnityEngine;
 
@@ -21,6 +24,11 @@ namespace Briteto
         public Character PlayerCharacter;
         public FlipperLevelManager CurrentLevel;
         public ControllerInputCursor ControllerCursor;
+
+        /// <summary>
+        /// Left inactive in the scene until it plays.
+        /// </summary>
+        public FlipperCutscene IntroCutscene;
         public GameState State;
 
         /// <summary>
@@ -37,6 +45,26 @@ namespace Briteto
         }
 
         void Start()
+        {
+            if (SaveGameManager.Active.GameIntroCutscenePlayed)
+            {
+                EnableControllerCursor();
+            }
+            else
+            {
+                IntroCutscene.gameObject.SetActive(true);
+                IntroCutscene.StartCutscene(OnIntroCutsceneEnd, EnableControllerCursor);
+            }
+        }
+
+        private void OnIntroCutsceneEnd(System.Action onEnd)
+        {
+            SaveGameManager.Active.GameIntroCutscenePlayed = true;
+
+            onEnd();
+        }
+
+        private void EnableControllerCursor()
         {
             HelperFunctions.DoActionAtEndOfFrame(this, () => ControllerCursor.SetControllerCursorActive(true));
         }

@@ -5,7 +5,8 @@
  *
  * The level is five tiles wide and two high, TILE_SIZE apart from the origin: a solid floor, and
  * above it an empty cell, a movable stone, an empty cell, a flip tile that takes a held interaction,
- * and a solid tile. The player stands in the empty cell at the left.
+ * and a solid tile. The player stands in the empty cell at the left. The intro cutscene's clip
+ * lasts INTRO_LENGTH seconds and ends in an animation event that calls EndCutscene.
  */
 using System;
 using System.Reflection;
@@ -19,12 +20,15 @@ namespace Briteto.Example
 {
     public class GameScene
     {
+        public const float INTRO_LENGTH = 4f;
+
         public Camera Camera;
         public UI UI;
         public FlipperManager Manager;
         public FlipperLevelManager Level;
         public Character Player;
         public ControllerInputCursor Cursor;
+        public FlipperCutscene Intro;
         public Transform[] Effects;
 
         public static GameScene Build()
@@ -79,8 +83,15 @@ namespace Briteto.Example
                 SetSerialized(cursor, "movementSpeed", 8f);
             });
 
+            GameObject intro = new GameObject("IntroCutscene");
+            intro.SetActive(false);
+            intro.AddComponent<Animator>().AddEvent("Intro", INTRO_LENGTH, "EndCutscene");
+            scene.Intro = intro.AddComponent<FlipperCutscene>();
+            SetSerialized(scene.Intro, "cutsceneAnimName", "Intro");
+
             scene.Manager = Make<FlipperManager>("FlipperManager", null, manager =>
             {
+                manager.IntroCutscene = scene.Intro;
                 manager.PlayerCharacter = scene.Player;
                 manager.CurrentLevel = scene.Level;
                 manager.ControllerCursor = scene.Cursor;

@@ -22,6 +22,7 @@ namespace Briteto.Tests
         {
             Engine.Reset();
             GameScene scene = GameScene.Build();
+            SaveGameManager.Active.GameIntroCutscenePlayed = true;
             Frames(1);
             return scene;
         }
