@@ -99,7 +99,7 @@ namespace Briteto.Example
 
             scene.Effects = new Transform[]
             {
-                Make<EffectMove>("EffectMove", scene.UI.canvasOverlay, e => e.movePoints = new[] { new Vector3(0f, 40f, 0f), new Vector3(0f, 0f, 0f) }).transform,
+                Make<EffectMove>("EffectMove", scene.UI.canvasOverlay, e => e.movePoints = new[] { new Vector3(40f, 0f, 0f), new Vector3(40f, 40f, 0f), new Vector3(0f, 40f, 0f), Vector3.zero }).transform,
                 Make<EffectRotation>("EffectRotation", scene.UI.canvasOverlay, e => e.rotationSpeed = -90f).transform,
                 Make<RotateXYZ>("RotateXYZ", null).transform
             };
