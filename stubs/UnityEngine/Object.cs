@@ -65,11 +65,6 @@ namespace UnityEngine
             return Engine.scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToArray();
         }
 
-        public static T FindObjectOfType<T>()
-        {
-            return FindObjectsOfType<T>().FirstOrDefault();
-        }
-
         internal virtual Object Copy()
         {
             Object copy = (Object)MemberwiseClone();

@@ -3,12 +3,11 @@
  * position and scale compose into its children's world values; rotation is kept as Euler angles
  * only, each wrapped into 0..360, and does not turn the children.
  */
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal readonly List<Transform> children = new List<Transform>();
         private Transform parentTransform;
@@ -28,8 +27,6 @@ namespace UnityEngine
             get { return parentTransform; }
             set { SetParent(value, true); }
         }
-
-        public int childCount { get { return children.Count; } }
 
         public Vector3 lossyScale
         {
@@ -56,16 +53,6 @@ namespace UnityEngine
                 position = worldPosition;
                 localScale = newParent is null ? worldScale : Divide(worldScale, newParent.lossyScale);
             }
-        }
-
-        public Transform GetChild(int index)
-        {
-            return children[index];
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return children.ToArray().GetEnumerator();
         }
 
         public void Rotate(Vector3 eulers)
