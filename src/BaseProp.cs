@@ -84,7 +84,7 @@ namespace Briteto
             int propLevelArraySpaceIndex = 0;
             // Collects the grid cells checked below so they can be marked as taken only after
             // every check has passed.
-            Vector2[] propLevelArraySpaces = new Vector2[Mathf.Max(1, CheckLocations.Length)];
+            Vector2[] propLevelArraySpaces = new Vector2[CheckLocations.Length];
 
             // Check whether we can display the prop at these positions
             for (int i = 0; i < CheckLocations.Length; i++)

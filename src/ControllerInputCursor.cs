@@ -454,7 +454,7 @@ namespace Briteto
                     // Any tile under the hand becomes selectedInteractTile, with no
                     // IsTileSelectable check here. Only a MovementTile also becomes
                     // selectedMovementTile and switches the hand to its grabbed look.
-                    BaseTile tile = flipperManager.CurrentLevel.WorldPositionToLevelTile(myTransform.position);
+                    BaseTile tile = null != flipperManager.CurrentLevel ? flipperManager.CurrentLevel.WorldPositionToLevelTile(myTransform.position) : null;
                     // Unity's bool conversion is false both for null and for a destroyed object.
                     if (tile)
                     {

@@ -379,7 +379,7 @@ namespace Briteto
 
             InitialiseWorldSaveData(themeIndex);
 
-            SaveGameManager.Active.WorldSaveData[themeIndex].worldIntroPlayed = played;
+            WorldSaveData[themeIndex].worldIntroPlayed = played;
         }
 
         /// <summary>
