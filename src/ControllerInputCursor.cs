@@ -210,7 +210,7 @@ namespace Briteto
             buttonPrompt.gameObject.SetActive(false);
 
             //Create an instance of the material and assign it back to the renderers
-            handRenderer.material = Instantiate(handRenderer.sharedMaterial) as Material;
+            handRenderer.material = Instantiate(handRenderer.sharedMaterial);
 
             // Margins are turned into pixels from the screen size at the time Awake runs.
             screenClamps.x = Screen.width * normalisedScreenPercentageClamps.x;
@@ -297,22 +297,22 @@ namespace Briteto
             currentPos += (inputDirection * (CursorMovementSpeed) * Time.deltaTime);
 
             
-            // Corners are recomputed every frame from the current camera. topCorner comes from the
-            // margin pixel nearest Unity's bottom-left screen origin, and bottomCorner from the
-            // opposite corner, so they act as the min and max for Clamp.
-            Vector3 topCorner = mainCamera.ScreenToWorldPoint(new Vector3(screenClamps.x,
+            // Corners are recomputed every frame from the current camera. minCorner comes from the
+            // margin pixel nearest Unity's bottom-left screen origin, and maxCorner from the
+            // opposite corner, so they are the min and max for Clamp.
+            Vector3 minCorner = mainCamera.ScreenToWorldPoint(new Vector3(screenClamps.x,
                                                                           screenClamps.y,
                                                                           mainCamera.nearClipPlane));
-            Vector3 bottomCorner = mainCamera.ScreenToWorldPoint(new Vector3(Screen.width - screenClamps.x,
-                                                                             Screen.height - screenClamps.y,
-                                                                             mainCamera.nearClipPlane));
+            Vector3 maxCorner = mainCamera.ScreenToWorldPoint(new Vector3(Screen.width - screenClamps.x,
+                                                                          Screen.height - screenClamps.y,
+                                                                          mainCamera.nearClipPlane));
 
             currentPos.x = Mathf.Clamp(currentPos.x,
-                                         topCorner.x,
-                                         bottomCorner.x);
+                                         minCorner.x,
+                                         maxCorner.x);
             currentPos.y = Mathf.Clamp(currentPos.y,
-                                         topCorner.y,
-                                         bottomCorner.y);
+                                         minCorner.y,
+                                         maxCorner.y);
 
             // The hand's depth is fixed whatever the input or clamping gives.
             currentPos.z = HAND_Z_VALUE;
@@ -413,8 +413,8 @@ namespace Briteto
                 });
 
                 // Picking is done from the hand's screen position.
-                GameObject clicktedObject = HelperFunctions.ObjectUnderClick(Camera.main.WorldToScreenPoint(myTransform.position));
-                if (null != clicktedObject && null != clicktedObject.GetComponent<Character>())
+                GameObject clickedObject = HelperFunctions.ObjectUnderClick(Camera.main.WorldToScreenPoint(myTransform.position));
+                if (null != clickedObject && null != clickedObject.GetComponent<Character>())
                 {
                     playerCharacter.PlayPokeAnimation();
                 }
@@ -575,7 +575,7 @@ namespace Briteto
         private void SetPlayerDestinationAdjacent(float direction)
         {
             Vector3 destination = playerCharacter.transform.position;
-            destination.x += 2f * direction;
+            destination.x += FlipperLevelManager.TILE_SIZE * direction;
             destination.y += 1f;
 
             HelperFunctions.DoActionAtEndOfFrame(this, () =>
