@@ -59,9 +59,9 @@ namespace Briteto
             {
                 // Chance is 0.5^propsSpawned: 1, then 0.5, then 0.25 after two spawns, so the
                 // first attempt always passes this roll.
-                float exponent = Mathf.Pow(CHANCE_REDUCED_PER_SPAWN, propsSpawned);
+                float spawnChance = Mathf.Pow(CHANCE_REDUCED_PER_SPAWN, propsSpawned);
 
-                if (Random.value > exponent)
+                if (Random.value > spawnChance)
                 {
                     return false;
                 }
@@ -97,7 +97,7 @@ namespace Briteto
 
                 if (CanPropSitBehindTile(gather_level_tile) == false || IsSpaceFree(level_array_position, ref propsPlaceableArray) == false)
                 {
-                    // We cannot place this prop because the space is taken or the tile is not sometimes
+                    // We cannot place this prop because the space is taken or the tile cannot have a prop behind it
                     return false;
                 }
                 else
@@ -205,34 +205,34 @@ namespace Briteto
         public static bool ValidSpawnTile(BaseTile.TileType tileType)
         {
             // Only Solid tiles can hold up a prop.
-            return tileType == BaseTile.TileType.Solid ? true : false;
+            return tileType == BaseTile.TileType.Solid;
         }
 
         /// <summary>
         /// Returns true only for an in-range cell still marked free.
         /// </summary>
-        public static bool IsSpaceFree(Vector2 checkPosition, ref bool[,] propsPlacedArray)
+        public static bool IsSpaceFree(Vector2 checkPosition, ref bool[,] propsPlaceableArray)
         {
             // Check whether the position is in the array's range
-            if (FlipperLevelManager.IsLevelArrayPositionValid<bool>(checkPosition, ref propsPlacedArray) == false)
+            if (FlipperLevelManager.IsLevelArrayPositionValid<bool>(checkPosition, ref propsPlaceableArray) == false)
             {
                 // If a prop tries to go outside the level array spawning is not allowed
                 return false;
             }
 
             // Coordinates are truncated to ints to index the grid.
-            return propsPlacedArray[(int)checkPosition.x, (int)checkPosition.y];
+            return propsPlaceableArray[(int)checkPosition.x, (int)checkPosition.y];
         }
 
         /// <summary>
         /// Writes spaceFree into every listed cell without a range check, so the cells must already
         /// have passed IsSpaceFree.
         /// </summary>
-        public static void UpdatePlacedPropsArray(bool spaceFree, Vector2[] propLevelArraySpaces, ref bool[,] propsPlacedArray)
+        public static void UpdatePlacedPropsArray(bool spaceFree, Vector2[] propLevelArraySpaces, ref bool[,] propsPlaceableArray)
         {
             for (int i = 0; i < propLevelArraySpaces.Length; i++)
             {
-                propsPlacedArray[(int)propLevelArraySpaces[i].x, (int)propLevelArraySpaces[i].y] = spaceFree;
+                propsPlaceableArray[(int)propLevelArraySpaces[i].x, (int)propLevelArraySpaces[i].y] = spaceFree;
             }
         }
 

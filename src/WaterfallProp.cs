@@ -73,13 +73,13 @@ namespace Briteto
             ResourceRequest[] requests = new ResourceRequest[2];
             MeshHolder[] meshHolders = new MeshHolder[2];
 
-            Vector3 startPosition = transform.position + new Vector3(0, 0, 0);
-            Vector3 targetHeight = startPosition;
+            Vector3 startPosition = transform.position;
+            Vector3 endPosition = startPosition;
             // Rise is (8 + mid-point y) × 3; a mid-point at y = 2 gives a waterfall 30 units tall.
-            targetHeight.y += (MIN_WATERFALL_HEIGHT + currentLevel.midPosition.transform.position.y) * 3f;
-            meshHolders[0] = new MeshHolder(startPosition, targetHeight, 2f, 1, "WaterfallFront");
+            endPosition.y += (MIN_WATERFALL_HEIGHT + currentLevel.midPosition.transform.position.y) * 3f;
+            meshHolders[0] = new MeshHolder(startPosition, endPosition, 2f, 1, "WaterfallFront");
             // The back layer is offset 0.25 deeper on z so it draws behind the front.
-            meshHolders[1] = new MeshHolder(startPosition + new Vector3(0, 0, .25f), targetHeight + new Vector3(0, 0, .25f ), 2f, 1, "WaterfallBack");
+            meshHolders[1] = new MeshHolder(startPosition + new Vector3(0, 0, .25f), endPosition + new Vector3(0, 0, .25f ), 2f, 1, "WaterfallBack");
 
             // Front mesh uses the "_Waterfall02" material and back mesh "_Waterfall01", both
             // prefixed with the theme name.
