@@ -46,7 +46,7 @@ namespace Briteto
                 TransitionManager.StartTransition(delegate (System.Object pos)
                 {
                     myRectTrans.anchoredPosition = (Vector3)pos;
-                }, (Vector3)myRectTrans.anchoredPosition, movePoints[index], durationBetweenPoints, TransitionCurve.GenerateEaseInOutCurve(easeTangent), 1, 0f, MoveToNextPoint);
+                }, myRectTrans.anchoredPosition, movePoints[index], durationBetweenPoints, TransitionCurve.GenerateEaseInOutCurve(easeTangent), 1, 0f, MoveToNextPoint);
             }
             else
             {

@@ -399,7 +399,7 @@ namespace Briteto
         {
             int themeIndex = (int)worldTheme;
 
-            return WorldSaveData != null && themeIndex < WorldSaveData.Count ? WorldSaveData[(int)worldTheme].GetLevelSaveDataCount(true) : 0;
+            return WorldSaveData != null && themeIndex < WorldSaveData.Count ? WorldSaveData[themeIndex].GetLevelSaveDataCount(true) : 0;
         }
 
         public bool IsLevelComplete(FlipperLevelManager.LevelTheme worldTheme, int levelIndex)
@@ -700,7 +700,7 @@ namespace Briteto
         /// </summary>
         public static int GetPartyItemIndex(int levelNumber, float partyItemInterval = 5)
         {
-            int index = (int)((float)levelNumber/ partyItemInterval) - 1;
+            int index = (int)(levelNumber/ partyItemInterval) - 1;
 
             if (index < 0)
             {
